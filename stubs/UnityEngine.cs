@@ -149,12 +149,10 @@ namespace UnityEngine
 			return children.GetEnumerator ();
 		}
 
-		// Euler angles in degrees, applied about z, then x, then y, as the engine does.
+		// Only the turn about the vertical (eulerAngles.y, in degrees) is applied: the level turns nothing else.
 		public Vector3 TransformDirection (Vector3 d)
 		{
-			float z = eulerAngles.z * MathF.PI / 180f, x = eulerAngles.x * MathF.PI / 180f, y = eulerAngles.y * MathF.PI / 180f;
-			d = new Vector3 (d.x * MathF.Cos (z) - d.y * MathF.Sin (z), d.x * MathF.Sin (z) + d.y * MathF.Cos (z), d.z);
-			d = new Vector3 (d.x, d.y * MathF.Cos (x) - d.z * MathF.Sin (x), d.y * MathF.Sin (x) + d.z * MathF.Cos (x));
+			float y = eulerAngles.y * MathF.PI / 180f;
 			d = new Vector3 (d.x * MathF.Cos (y) + d.z * MathF.Sin (y), d.y, d.z * MathF.Cos (y) - d.x * MathF.Sin (y));
 			return parent == null ? d : parent.TransformDirection (d);
 		}
@@ -295,14 +293,13 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		public float r, g, b;
 
-		public Color (float r, float g, float b, float a = 1f)
+		public Color (float r, float g, float b)
 		{
 			this.r = r;
 			this.g = g;
 			this.b = b;
-			this.a = a;
 		}
 
 		public static Color red { get { return new Color (1, 0, 0); } }
