@@ -257,7 +257,8 @@ namespace UnityEngine
 				if (across < 0) {
 					continue;
 				}
-				float distance = along - MathF.Sqrt (across) >= 0 ? along - MathF.Sqrt (across) : along + MathF.Sqrt (across);
+				float root = MathF.Sqrt (across);
+				float distance = along - root >= 0 ? along - root : along + root;
 				if (distance >= 0 && distance <= maxDistance) {
 					maxDistance = distance;
 					hitInfo.collider = sphere;
