@@ -68,12 +68,11 @@ public class LevelTests
 	{
 		Player_Raycast player = Level (1);
 		GameObject enemy = GameObject.Find ("Enemy1");
-		AudioSource sounds = player.MainCAmera.GetComponent<AudioSource> ();
 		player.ShootBtn ();
 		Engine.Play (0.48f);
 		Assert.False (player.MuzzleFlash.activeSelf);
 		Assert.Equal ("0", player.total_objective.text);
-		Engine.Play (0.02f);
+		Engine.Play (Engine.step);
 		Assert.True (player.MuzzleFlash.activeSelf);
 		Assert.True (enemy.GetComponent<Animator> ().GetBool ("Death"));
 		Assert.True (enemy.GetComponent<hoMove> ().paused);
@@ -81,7 +80,7 @@ public class LevelTests
 		Assert.False (enemy.transform.GetComponentInChildren<bl_MiniMapItem> ().enabled);
 		Assert.False (enemy.transform.GetChild (0).gameObject.activeSelf);
 		Assert.Equal ("1", player.total_objective.text);
-		Assert.Equal (new[] { "fire", "death" }, sounds.played.Select (clip => clip.name));
+		Assert.Equal (new[] { "fire", "death" }, player.MainCAmera.GetComponent<AudioSource> ().played.Select (clip => clip.name));
 		Assert.Equal ("Untagged", enemy.tag);
 		Engine.Play (0.2f);
 		Assert.False (player.MuzzleFlash.activeSelf);
